@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Web;
 
 using Brimeto.SCS900.Framework.Data;
 using Brimeto.SCS900.Framework.Application;
