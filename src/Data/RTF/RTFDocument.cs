@@ -107,6 +107,7 @@ namespace Brimeto.SCS900.Data.RTF
 			}
 
 			string templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + ".rtf");
+			s_htmext = ".rtf";
 			if (!File.Exists(templateFile))
 			{
 				templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + HTML_EXT);
@@ -564,7 +565,7 @@ namespace Brimeto.SCS900.Data.RTF
 				File.Copy(sFile, sOutFile);
 			}
 			
-			return "<" + " img src=" + "\"" + s.GetUserValue() + "\"" + ">";
+			return "<" + "img src=" + "\"" + s.GetUserValue() + "\"" + ">";
 		}
 
 		//==========================================================================
