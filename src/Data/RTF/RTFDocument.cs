@@ -17,8 +17,8 @@ namespace Brimeto.SCS900.Data.RTF
 		private const string FIELD_OPEN = "##";
 		private const string FIELD_CLOSE = "##";
 		private const int LEFT_MARGIN_OFFSET = 1440;
-		private const string HTML_EXT = ".htm";
-		private const string HTM_EXT = ".html";
+		private const string HTM_EXT = ".htm";
+		private const string HTML_EXT = ".html";
 		private const string CHARSET = "charset=";
 		private const string OPEN_BRACKET = "<";
 		private const string CLOSE_BRACKET = ">";
@@ -110,8 +110,8 @@ namespace Brimeto.SCS900.Data.RTF
 			s_htmext = ".rtf";
 			if (!File.Exists(templateFile))
 			{
-				templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + HTML_EXT);
-				s_htmext = HTML_EXT;
+				templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + HTM_EXT);
+				s_htmext = HTM_EXT;
 			}
 
 			if (!Directory.Exists(SiteSettings.Instance.CustomReportsFolder) || 
@@ -663,7 +663,7 @@ namespace Brimeto.SCS900.Data.RTF
 				return "";
 			}
 
-			string templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + ".htm");
+			string templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + HTM_EXT);
 
 			if (!Directory.Exists(SiteSettings.Instance.CustomReportsFolder) ||
 				!Directory.Exists(SiteSettings.Instance.CustomReportsTemplateFolder))
