@@ -27,13 +27,13 @@ namespace Brimeto.SCS900.Data.RTF
 
 		private static string s_path;
 		private static Encoding s_enc;
-		private static string s_htmext;
+		private static string s_reportExt;
 
 		static RTFDocument()
 		{
 			s_path = AllSiteSettings.TextReportsPath;
 			s_enc = Encoding.UTF8;
-			s_htmext = ".rtf";
+			s_reportExt = ".rtf";
 		}
 
 		//==========================================================================
@@ -107,11 +107,11 @@ namespace Brimeto.SCS900.Data.RTF
 			}
 
 			string templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + ".rtf");
-			s_htmext = ".rtf";
+			s_reportExt = ".rtf";
 			if (!File.Exists(templateFile))
 			{
 				templateFile = Path.Combine(SiteSettings.Instance.CustomReportsTemplateFolder, s + HTM_EXT);
-				s_htmext = HTM_EXT;
+				s_reportExt = HTM_EXT;
 			}
 
 			if (!Directory.Exists(SiteSettings.Instance.CustomReportsFolder) || 
@@ -198,14 +198,14 @@ namespace Brimeto.SCS900.Data.RTF
 				}
 			}
 
-			string strFilePath = reportName + System.DateTime.Now.ToString("_MM_dd_yyyy_hh_mm_ss");
-			string outputFileName = Path.Combine(SiteSettings.Instance.CustomReportsOutputFolder, strFilePath);
+			string strFileName = reportName + System.DateTime.Now.ToString("_MM_dd_yyyy_hh_mm_ss");
+			string outputDir = Path.Combine(SiteSettings.Instance.CustomReportsOutputFolder, strFileName);
 
-			if (!System.IO.Directory.Exists(outputFileName))
+			if (!System.IO.Directory.Exists(outputDir))
 			{
 				try
 				{
-					System.IO.Directory.CreateDirectory(outputFileName);
+					System.IO.Directory.CreateDirectory(outputDir);
 				}
 				catch (Exception e)
 				{
@@ -215,15 +215,15 @@ namespace Brimeto.SCS900.Data.RTF
 
 			int i = sb.ToString().IndexOf("##");
 			System.Threading.Thread.Sleep(10);
-			int j2 = sb.ToString().IndexOf("##", i + 1);
+			int j = sb.ToString().IndexOf("##", i + 1);
 			System.Threading.Thread.Sleep(10);
-			while (i >= 0 && j2 > 0)
+			while (i >= 0 && j > 0)
 			{
-				string strIn = sb.ToString().Substring(i, j2 - i + 2);
+				string strIn = sb.ToString().Substring(i, j - i + 2);
 				string strOut;
 
 				System.Threading.Thread.Sleep(10);
-				strOut = GetReplacementString(strIn, outputFileName, codeAttribute, app);
+				strOut = GetReplacementString(strIn, outputDir, codeAttribute, app);
 				if (string.Compare(strOut, strIn, true) != 0)
 					sb.Replace(strIn, strOut);
 				else
@@ -233,11 +233,11 @@ namespace Brimeto.SCS900.Data.RTF
 				System.Threading.Thread.Sleep(10);
 				if (i < 0)
 					break;
-				j2 = sb.ToString().IndexOf("##", i + 1);
+				j = sb.ToString().IndexOf("##", i + 1);
 				System.Threading.Thread.Sleep(10);
 			}
 
-			return WriteStringToFile(sb, outputFileName, strFilePath);
+			return WriteStringToFile(sb, outputDir, strFileName);
 		}
 		
 		//==========================================================================
@@ -249,16 +249,16 @@ namespace Brimeto.SCS900.Data.RTF
 		//   
 		// Input:
 		//     s - The report content
-		//     strFilePath - String referring to the output directory
-		//     strDate - The output file name without extension
+		//     outputDir - String referring to the output directory
+		//     strFileName - The output file name without extension
 		// Output:
 		//     True if successful
 		//
 		//
 		//==========================================================================
-		private static bool WriteStringToFile(StringBuilder s, string strFilePath, string strDate)
+		private static bool WriteStringToFile(StringBuilder s, string outputDir, string strFileName)
 		{
-			string strPath = Path.Combine(strFilePath, strDate + s_htmext);
+			string strPath = Path.Combine(outputDir, strFileName + s_reportExt);
 
 			if (File.Exists(strPath))
 			{
@@ -272,11 +272,11 @@ namespace Brimeto.SCS900.Data.RTF
 				}
 			}
 
-			if (!System.IO.Directory.Exists(strFilePath))
+			if (!System.IO.Directory.Exists(outputDir))
 			{
 				try
 				{
-					System.IO.Directory.CreateDirectory(strFilePath);
+					System.IO.Directory.CreateDirectory(outputDir);
 				}
 				catch (Exception e)
 				{
@@ -331,7 +331,7 @@ namespace Brimeto.SCS900.Data.RTF
 		
 		//==========================================================================
 		//
-		// Function DecodeWtiHtml (private)
+		// Function DecodeHtmlElements (private)
 		//
 		// Description: 
 		//     This function is used to decode the htm elements into html equivalent
@@ -345,12 +345,12 @@ namespace Brimeto.SCS900.Data.RTF
 		//
 		//
 		//==========================================================================
-		private static string DecodeWtiHtml(string s) 
+		private static string DecodeHtmlElements(string s) 
 		{
 			Dictionary<string, string> dict = new Dictionary<string, string>();
 
-			const string iPatternDecodeElements = "&#\\d+?;";
-			Regex regExpression = new Regex(iPatternDecodeElements);
+			const string patternDecodeElements = "&#\\d+?;";
+			Regex regExpression = new Regex(patternDecodeElements);
 			foreach (Match match in regExpression.Matches(s))
 			{
 				if (!dict.ContainsKey(match.Value))
@@ -407,7 +407,7 @@ namespace Brimeto.SCS900.Data.RTF
 				return s;
 
 			strTmp = s.Substring(2, s.Length - 4);
-			strTmp = DecodeWtiHtml(strTmp);
+			strTmp = DecodeHtmlElements(strTmp);
 			strTmp = RemoveUnrequiredTags(strTmp);
 
 			for (int i = 0; i < codeAttribute.GetAttributeCount(); i++)
@@ -617,8 +617,8 @@ namespace Brimeto.SCS900.Data.RTF
 		//==========================================================================
 		private static FxlCodeAttribute LoadCodeAttribute(string siteFile)
 		{
-			FxlFile p_FxlFile = new FxlFile();
-			FXLFILE_ERRORS eError = p_FxlFile.LoadFromFile(siteFile);
+			FxlFile fxlFile = new FxlFile();
+			FXLFILE_ERRORS eError = fxlFile.LoadFromFile(siteFile);
 			if (eError != FXLFILE_ERRORS.ERR_NONE)
 			{
 				return null;
@@ -627,13 +627,13 @@ namespace Brimeto.SCS900.Data.RTF
 			FxlCode fcCode = null;
 			FxlCodeAttribute codeAttribute;
 
-			if (p_FxlFile.FindCode("~", out fcCode) == false || fcCode == null)
+			if (fxlFile.FindCode("~", out fcCode) == false || fcCode == null)
 			{
-				p_FxlFile.Empty();
+				fxlFile.Empty();
 				return null;
 			}
 			//close template used to populate menus:
-			p_FxlFile.Empty();
+			fxlFile.Empty();
 			codeAttribute = new FxlCodeAttribute(fcCode);
 
 			return codeAttribute;
@@ -681,7 +681,7 @@ namespace Brimeto.SCS900.Data.RTF
 		// The templates parameter is a list of names of the template files in the Templates folder.
 		// The customReports parameter is a list of names of the report files in the same folder.
 		// The name of every template that has a report file of the same name is added to reportNames.
-		private static void GetHtmLastReports(string[] templates, string[] customReports, List<string> reportNames )
+		private static void GetMatchingReportNames(string[] templates, string[] customReports, List<string> reportNames )
 		{
 			System.IO.FileInfo info;
 			string name,temp;
@@ -718,7 +718,7 @@ namespace Brimeto.SCS900.Data.RTF
 					string[] templates = Directory.GetFiles( SiteSettings.Instance.CustomReportsTemplateFolder, "*.ctf" );
 					string[] customReports = Directory.GetFiles(SiteSettings.Instance.CustomReportsTemplateFolder, "*.htm");
 
-					GetHtmLastReports(templates, customReports, reportNames);
+					GetMatchingReportNames(templates, customReports, reportNames);
 				}
 				return reportNames;
 			}
