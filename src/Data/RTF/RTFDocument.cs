@@ -472,8 +472,7 @@ namespace Brimeto.SCS900.Data.RTF
 					if (!attrInt.IsUserValueEmpty() && 
 						attrInt.GetUserValue() != int.MinValue)
 					{
-						int nVal = attrInt.GetUserValue();
-						return  "" + nVal;
+						return attrInt.GetUserValue().ToString();
 					}
 					return "";
 				case FXLAttribute.AttributeType.String:
@@ -489,15 +488,15 @@ namespace Brimeto.SCS900.Data.RTF
 					return (GetPhotoAttr(attrPhoto, outputDir, app));
 				case FXLAttribute.AttributeType.List:
 					FXLListAttribute attrLst = (FXLListAttribute) s;
-					return (((FXLStringAttribute) attrLst).GetUserValue());
+					return (attrLst.GetUserValue());
 				case FXLAttribute.AttributeType.Date:
 					FXLDateAttribute attrDate = (FXLDateAttribute) s;
 					DateFormatAnalyzer dateFmt = Formatters.Instance.GetDateFormatter(DateFormatTypes.MediumDateFormat);
-					return ("" + dateFmt.ToString(attrDate.GetUserValue()));
+					return (dateFmt.ToString(attrDate.GetUserValue()));
 				case FXLAttribute.AttributeType.Time:
 					FXLTimeAttribute attrTime = (FXLTimeAttribute) s;
 					TimeFormatAnalyzer timeFmt = Formatters.Instance.GetTimeFormatter(TimeFormatTypes.ShortTimeFormat);
-					return ("" + timeFmt.ToString(attrTime.GetUserValue()));
+					return (timeFmt.ToString(attrTime.GetUserValue()));
 				default:
 					return null;
 			}
@@ -693,8 +692,7 @@ namespace Brimeto.SCS900.Data.RTF
 				name = info.Name.Substring( 0, (info.Name.Length - info.Extension.Length) );
 				for (int i=0; i < customReports.Length; i++ )
 				{
-					temp = customReports[i];
-					customReport = new System.IO.FileInfo(temp);
+					customReport = new System.IO.FileInfo(customReports[i]);
 
 					temp = customReport.Name.Substring(0, (customReport.Name.Length - customReport.Extension.Length));
 					
