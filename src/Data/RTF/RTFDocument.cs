@@ -213,9 +213,9 @@ namespace Brimeto.SCS900.Data.RTF
 				}
 			}
 
-			int i = sb.ToString().IndexOf("##");
+			int i = sb.ToString().IndexOf(FIELD_OPEN);
 			System.Threading.Thread.Sleep(10);
-			int j = sb.ToString().IndexOf("##", i + 1);
+			int j = sb.ToString().IndexOf(FIELD_CLOSE, i + 1);
 			System.Threading.Thread.Sleep(10);
 			while (i >= 0 && j > 0)
 			{
@@ -229,11 +229,11 @@ namespace Brimeto.SCS900.Data.RTF
 				else
 					sb.Replace(strIn, "");
 				System.Threading.Thread.Sleep(10);
-				i = sb.ToString().IndexOf("##");
+				i = sb.ToString().IndexOf(FIELD_OPEN);
 				System.Threading.Thread.Sleep(10);
 				if (i < 0)
 					break;
-				j = sb.ToString().IndexOf("##", i + 1);
+				j = sb.ToString().IndexOf(FIELD_CLOSE, i + 1);
 				System.Threading.Thread.Sleep(10);
 			}
 
